@@ -1,5 +1,6 @@
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
+using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -92,6 +93,8 @@ namespace Brarevia.NetResize
             CalculateDpiRatio();
             m_FormEventsHooked = true;
             HookEvents_DesignMode(true, true);
+            if (m_AutoSaveLayout)
+                LayoutRestore();
         }
 
         private void ParentForm_Resize(object sender, EventArgs e)
@@ -102,6 +105,50 @@ namespace Brarevia.NetResize
 
         private void ParentForm_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (m_AutoSaveLayout)
+                LayoutSave();
+        }
+
+        /// <summary>
+        /// Saves the form's window state and its normal bounds under the form's name in the
+        /// user's application data registry.
+        /// </summary>
+        private void LayoutSave()
+        {
+            Rectangle oBounds = m_ParentForm.WindowState == FormWindowState.Normal ? m_ParentForm.Bounds : m_ParentForm.RestoreBounds;
+            using (RegistryKey oKey = Application.UserAppDataRegistry.CreateSubKey(m_ParentForm.Name))
+            {
+                oKey.SetValue("WindowState", (int)m_ParentForm.WindowState);
+                oKey.SetValue("Left", oBounds.Left);
+                oKey.SetValue("Top", oBounds.Top);
+                oKey.SetValue("Width", oBounds.Width);
+                oKey.SetValue("Height", oBounds.Height);
+            }
+        }
+
+        /// <summary>
+        /// Restores the layout that LayoutSave kept for the form, if any: its location (unless
+        /// RestoreSizeOnly is set) and size, then its window state. The resize that this causes
+        /// scales the controls to the restored size.
+        /// </summary>
+        private void LayoutRestore()
+        {
+            using (RegistryKey oKey = Application.UserAppDataRegistry.OpenSubKey(m_ParentForm.Name))
+            {
+                if (oKey == null)
+                    return;
+                Size oSize = new Size((int)oKey.GetValue("Width"), (int)oKey.GetValue("Height"));
+                if (m_RestoreSizeOnly)
+                {
+                    m_ParentForm.Size = oSize;
+                }
+                else
+                {
+                    m_ParentForm.StartPosition = FormStartPosition.Manual;
+                    m_ParentForm.Bounds = new Rectangle(new Point((int)oKey.GetValue("Left"), (int)oKey.GetValue("Top")), oSize);
+                }
+                m_ParentForm.WindowState = (FormWindowState)oKey.GetValue("WindowState");
+            }
         }
 
         /// <summary>

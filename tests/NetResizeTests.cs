@@ -163,6 +163,64 @@ namespace Brarevia.NetResize.Tests
             plain.Close();
         }
 
+        private static Form ShowAndClose(string name, bool bAutoSaveLayout, Rectangle bounds)
+        {
+            Form form = NewForm(new NetResize { AutoSaveLayout = bAutoSaveLayout }, NewButton());
+            form.Name = name;
+            form.Show();
+            form.Bounds = bounds;
+            form.Close();
+            return form;
+        }
+
+        private static Form Reopen(string name, bool bRestoreSizeOnly, Button button)
+        {
+            Form form = NewForm(new NetResize { AutoSaveLayout = true, RestoreSizeOnly = bRestoreSizeOnly }, button);
+            form.Name = name;
+            form.Show();
+            return form;
+        }
+
+        [Fact]
+        public void J7_AFormClosedWithAutoSaveLayoutOpensAgainAtItsSizeAndPlaceWithItsControlsScaled()
+        {
+            string name = "LayoutRoundTrip";
+            try
+            {
+                ShowAndClose(name, false, new Rectangle(50, 60, 700, 500));
+                Assert.Null(Application.UserAppDataRegistry.OpenSubKey(name));
+
+                ShowAndClose(name, true, new Rectangle(50, 60, 700, 500));
+                Button button = NewButton();
+                Form form = Reopen(name, false, button);
+                Assert.Equal(new Rectangle(50, 60, 700, 500), form.Bounds);
+                Assert.Equal((int)Math.Round(100.0 * form.ClientSize.Width / 400), button.Width);
+                Assert.Equal((int)Math.Round(30.0 * form.ClientSize.Height / 300), button.Height);
+                form.Close();
+            }
+            finally
+            {
+                Application.UserAppDataRegistry.DeleteSubKeyTree(name, false);
+            }
+        }
+
+        [Fact]
+        public void J7_RestoreSizeOnlyRestoresTheSizeWhereTheFormPlacesItself()
+        {
+            string name = "LayoutSizeOnly";
+            try
+            {
+                ShowAndClose(name, true, new Rectangle(50, 60, 700, 500));
+                Form form = Reopen(name, true, NewButton());
+                Assert.Equal(new Rectangle(0, 0, 700, 500), form.Bounds);
+                form.Close();
+            }
+            finally
+            {
+                Application.UserAppDataRegistry.DeleteSubKeyTree(name, false);
+            }
+        }
+
         [Fact]
         public void AFormGivenAfterItLoadedIsHookedAtOnce()
         {
