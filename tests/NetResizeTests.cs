@@ -25,7 +25,7 @@ namespace Brarevia.NetResize.Tests
         }
 
         [Fact]
-        public void J1_ControlsFontsAndToolStripItemsScaleWithTheFormAndComeBack()
+        public void ControlsFontsAndToolStripItemsScaleWithTheFormAndComeBack()
         {
             NetResize netResize = new NetResize();
             Button button = NewButton();
@@ -61,7 +61,7 @@ namespace Brarevia.NetResize.Tests
         }
 
         [Fact]
-        public void J2_EventsComeInOrderOnEachPassAndCurrentRatioFontIsTheSmallerRatio()
+        public void EventsComeInOrderOnEachPassAndCurrentRatioFontIsTheSmallerRatio()
         {
             NetResize netResize = new NetResize();
             List<string> events = new List<string>();
@@ -81,7 +81,7 @@ namespace Brarevia.NetResize.Tests
         }
 
         [Fact]
-        public void J3_RefreshPutsBackAMovedControlWithTheSizeUnchanged()
+        public void RefreshPutsBackAMovedControlWithTheSizeUnchanged()
         {
             NetResize netResize = new NetResize();
             Button button = NewButton();
@@ -96,7 +96,7 @@ namespace Brarevia.NetResize.Tests
         }
 
         [Fact]
-        public void J4_PerControlOptionsKeepBoundsChildrenAndFont()
+        public void PerControlOptionsKeepBoundsChildrenAndFont()
         {
             NetResize netResize = new NetResize();
             Button kept = NewButton();
@@ -122,7 +122,7 @@ namespace Brarevia.NetResize.Tests
         }
 
         [Fact]
-        public void J5_ATextBoxMadeMultilineScalesItsHeightAndASingleLineOneKeepsItsFontHeight()
+        public void ATextBoxMadeMultilineScalesItsHeightAndASingleLineOneKeepsItsFontHeight()
         {
             NetResize netResize = new NetResize();
             TextBox multiline = new TextBox { Bounds = new Rectangle(10, 10, 100, 20) };
@@ -142,7 +142,7 @@ namespace Brarevia.NetResize.Tests
         }
 
         [Fact]
-        public void J6_ShowFormAndSelectFormShowAndSelectPlainFormsAndMdiChildren()
+        public void ShowFormAndSelectFormShowAndSelectPlainFormsAndMdiChildren()
         {
             Form plain = new Form();
             NetResize.ShowForm(plain);
@@ -182,7 +182,7 @@ namespace Brarevia.NetResize.Tests
         }
 
         [Fact]
-        public void J7_AFormClosedWithAutoSaveLayoutOpensAgainAtItsSizeAndPlaceWithItsControlsScaled()
+        public void AFormClosedWithAutoSaveLayoutOpensAgainAtItsSizeAndPlaceWithItsControlsScaled()
         {
             string name = "LayoutRoundTrip";
             try
@@ -205,7 +205,7 @@ namespace Brarevia.NetResize.Tests
         }
 
         [Fact]
-        public void J7_RestoreSizeOnlyRestoresTheSizeWhereTheFormPlacesItself()
+        public void RestoreSizeOnlyRestoresTheSizeWhereTheFormPlacesItself()
         {
             string name = "LayoutSizeOnly";
             try
