@@ -24,7 +24,7 @@ namespace Brarevia.NetResize
         private bool m_Enabled = true;
         private bool m_ResizeGrids = true;
         private bool m_FitGridColumns = true;
-        private bool m_BeforeFormeResizeEnabled = true;
+        private bool m_BeforeFormResizeEnabled = true;
         private bool m_GeneralMinimumSize = false;
         // user32 is only there on Windows; elsewhere it is missing or only emulated.
         private bool m_ApiAvailable = Environment.OSVersion.Platform == PlatformID.Win32NT;
@@ -41,8 +41,8 @@ namespace Brarevia.NetResize
         private float m_AspectRatioWidthOld = 1f;
         private Rectangle m_InitialOriginalSize;
         private Rectangle m_oInitialParentFormClientRectangle;
-        private int m_ParentFormResizeEnabled;
-        private int m_ParentFormPreviousWindowState;
+        private int m_ParentFormLeft;
+        private int m_ParentFormTop;
         private int m_ParentFormRestoredWidth;
         private int m_ParentFormRestoredHeight;
         private FormWindowState m_ParentFormWindowState;

@@ -375,7 +375,7 @@ namespace Brarevia.NetResize
                 }
                 else
                 {
-                    if (m_BeforeFormeResizeEnabled)
+                    if (m_BeforeFormResizeEnabled)
                     {
                         BeforeFormResize?.Invoke(this, EventArgs.Empty);
                         // Layout is suspended before the controls are scaled, and bResizing marks
@@ -463,8 +463,8 @@ namespace Brarevia.NetResize
                             m_StateChanged = true;
                         Form fParent = m_ParentForm;
 
-                        m_ParentFormResizeEnabled = fParent.Left;
-                        m_ParentFormPreviousWindowState = fParent.Top;
+                        m_ParentFormLeft = fParent.Left;
+                        m_ParentFormTop = fParent.Top;
                         m_ParentFormRestoredWidth = fParent.RestoreBounds.Width;
                         m_ParentFormRestoredHeight = fParent.RestoreBounds.Height;
                         m_ParentFormWindowState = fParent.WindowState;
