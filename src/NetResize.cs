@@ -1,7 +1,6 @@
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -155,34 +154,14 @@ namespace Brarevia.NetResize
         /// </summary>
         private void FillExcludedControl(List<Control> oExcludedControls, Control oContainer, ExcludedResizeEnum iExcludedResize)
         {
-            Control ctrl;
             if (iExcludedResize == ExcludedResizeEnum.erAll && !oExcludedControls.Contains(oContainer))
             {
                 oExcludedControls.Add(oContainer);
             }
+            if (HasChildControls(oContainer))
             {
-                var withBlock = oContainer;
-                if (HasChildControls(withBlock))
-                {
-                    ctrl = null;
-                    IEnumerator enumerator = null;
-                    try
-                    {
-                        enumerator = withBlock.Controls.GetEnumerator();
-                        while (enumerator.MoveNext())
-                        {
-                            ctrl = (Control)enumerator.Current;
-                            FillExcludedControl(oExcludedControls, ctrl, iExcludedResize);
-                        }
-                    }
-                    finally
-                    {
-                        if (enumerator is IDisposable)
-                        {
-                            (enumerator as IDisposable).Dispose();
-                        }
-                    }
-                }
+                foreach (Control ctrl in oContainer.Controls)
+                    FillExcludedControl(oExcludedControls, ctrl, iExcludedResize);
             }
         }
 
@@ -192,34 +171,14 @@ namespace Brarevia.NetResize
         /// </summary>
         private void FillExcludedControlRemove(List<Control> oExcludedControls, Control oContainer)
         {
-            Control ctrl;
             if (oExcludedControls.Contains(oContainer))
             {
                 oExcludedControls.Remove(oContainer);
             }
+            if (HasChildControls(oContainer))
             {
-                var withBlock = oContainer;
-                if (HasChildControls(withBlock))
-                {
-                    ctrl = null;
-                    IEnumerator enumerator = null;
-                    try
-                    {
-                        enumerator = withBlock.Controls.GetEnumerator();
-                        while (enumerator.MoveNext())
-                        {
-                            ctrl = (Control)enumerator.Current;
-                            FillExcludedControlRemove(oExcludedControls, ctrl);
-                        }
-                    }
-                    finally
-                    {
-                        if (enumerator is IDisposable)
-                        {
-                            (enumerator as IDisposable).Dispose();
-                        }
-                    }
-                }
+                foreach (Control ctrl in oContainer.Controls)
+                    FillExcludedControlRemove(oExcludedControls, ctrl);
             }
         }
 
@@ -230,7 +189,6 @@ namespace Brarevia.NetResize
         /// </summary>
         private void HookEvents_DesignMode(bool Hook, bool bResizeEnabled)
         {
-            Form f;
             if (!DesignMode)
             {
                 if (m_ParentForm != null)
@@ -239,30 +197,26 @@ namespace Brarevia.NetResize
                     {
                         m_Hooked = true;
                         SetFormControlProperties(false, false);
+                        if (m_ParentForm.AutoScaleMode != AutoScaleMode.None)
                         {
-                            var withBlock = m_ParentForm;
-                            if (withBlock.AutoScaleMode != AutoScaleMode.None)
-                            {
-                                withBlock.AutoScaleMode = AutoScaleMode.None;
-                            }
-                            if (withBlock.AutoSize)
-                            {
-                                withBlock.AutoSize = false;
-                            }
-                            if (withBlock.AutoSizeMode != AutoSizeMode.GrowOnly)
-                            {
-                                withBlock.AutoSizeMode = AutoSizeMode.GrowOnly;
-                            }
-                            if (withBlock.AutoScroll)
-                            {
-                                withBlock.AutoScroll = false;
-                            }
-                            // Finishes any layout suspended on the form and lays it out once with
-                            // the changed settings, before the initial sizes are taken.
-                            withBlock.ResumeLayout(false);
-                            withBlock.PerformLayout();
+                            m_ParentForm.AutoScaleMode = AutoScaleMode.None;
                         }
-                        f = null;
+                        if (m_ParentForm.AutoSize)
+                        {
+                            m_ParentForm.AutoSize = false;
+                        }
+                        if (m_ParentForm.AutoSizeMode != AutoSizeMode.GrowOnly)
+                        {
+                            m_ParentForm.AutoSizeMode = AutoSizeMode.GrowOnly;
+                        }
+                        if (m_ParentForm.AutoScroll)
+                        {
+                            m_ParentForm.AutoScroll = false;
+                        }
+                        // Finishes any layout suspended on the form and lays it out once with
+                        // the changed settings, before the initial sizes are taken.
+                        m_ParentForm.ResumeLayout(false);
+                        m_ParentForm.PerformLayout();
                         SetFormEventHooks(true, false);
                     }
                     else
@@ -281,10 +235,9 @@ namespace Brarevia.NetResize
                         // Layout is suspended while each top-level control is set up, so the form
                         // is not laid out once per control.
                         m_ParentForm.SuspendLayout();
-                        var enumerator = m_ParentForm.Controls.GetEnumerator();
-                        while (enumerator.MoveNext())
+                        foreach (Control ctrl in m_ParentForm.Controls)
                         {
-                            SetControlProperties((Control)enumerator.Current);
+                            SetControlProperties(ctrl);
                         }
                         CleanupControlLists();
                         m_ParentForm.ResumeLayout();
@@ -621,15 +574,15 @@ namespace Brarevia.NetResize
         [Description("This method is for internal use only")]
         public void SetResizeControl(Control oControl, bool bResize)
         {
-            var withBlock = GetCurrentControl(oControl);
-            withBlock.ResizeControl = bResize;
-            withBlock.ResizeControlInit = bResize;
+            ControlInfo oControlInfo = GetCurrentControl(oControl);
+            oControlInfo.ResizeControl = bResize;
+            oControlInfo.ResizeControlInit = bResize;
             // At design time, turning control resizing on or off also turns its child and font
             // resizing on or off.
             if (m_ParentForm != null && DesignMode)
             {
-                withBlock.ResizeChildren = bResize;
-                withBlock.ResizeFont = bResize;
+                oControlInfo.ResizeChildren = bResize;
+                oControlInfo.ResizeFont = bResize;
             }
         }
 
