@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace Brarevia.NetResize
@@ -255,10 +254,7 @@ namespace Brarevia.NetResize
             bool bResizing = false;
             bool bUsesApi = false;
             Rectangle oNewForm;
-            if (IsParentFormValid())
-            {
-            }
-            else
+            if (!IsParentFormValid())
             {
                 return;
             }
@@ -310,7 +306,6 @@ namespace Brarevia.NetResize
                             {
                                 DataGridView oGrid = (DataGridView)oControlInfo.OriginalControl;
                                 FitGridColumns(oGrid, true, true);
-                                oGrid = null;
                             }
                         }
                     }
@@ -337,11 +332,10 @@ namespace Brarevia.NetResize
                         bResizing = true;
                         if (bUsesApi)
                         {
-                            IntPtr tmpVar = m_ParentForm.Handle;
                             // Message 11 with 0 turns window redraw off, so the form does not
                             // repaint for each control while scaling. It is turned back on with 1
                             // below.
-                            IntPtr result = NativeMethods.SendMessage(tmpVar, 11, IntPtr.Zero, IntPtr.Zero);
+                            NativeMethods.SendMessage(m_ParentForm.Handle, 11, IntPtr.Zero, IntPtr.Zero);
                         }
                         BeforeFormResizing?.Invoke(this, EventArgs.Empty);
                         if (!(m_ParentForm.Controls == null || m_ParentForm.Controls.Count <= 0))
@@ -360,9 +354,9 @@ namespace Brarevia.NetResize
                         m_ParentForm.ResumeLayout(false);
                         if (bUsesApi)
                         {
-                            IntPtr argptr = m_ParentForm.Handle;
-                            IntPtr result = NativeMethods.SendMessage(argptr, 11, new IntPtr(1), IntPtr.Zero);
-                            NativeMethods.RefreshWindow(argptr);
+                            IntPtr hWnd = m_ParentForm.Handle;
+                            NativeMethods.SendMessage(hWnd, 11, new IntPtr(1), IntPtr.Zero);
+                            NativeMethods.RefreshWindow(hWnd);
                             if (bCheckScreenBounds)
                             {
                                 foreach (var ct in m_GridListCacheToForceRefresh)
@@ -389,9 +383,9 @@ namespace Brarevia.NetResize
                     {
                         if (bUsesApi)
                         {
-                            IntPtr tmpVar2 = m_ParentForm.Handle;
-                            IntPtr result = NativeMethods.SendMessage(tmpVar2, 11, new IntPtr(1), IntPtr.Zero);
-                            NativeMethods.RefreshWindow(tmpVar2);
+                            IntPtr hWnd = m_ParentForm.Handle;
+                            NativeMethods.SendMessage(hWnd, 11, new IntPtr(1), IntPtr.Zero);
+                            NativeMethods.RefreshWindow(hWnd);
                         }
                         m_ParentForm.ResumeLayout();
                         bResizing = false;
@@ -448,7 +442,6 @@ namespace Brarevia.NetResize
                         {
                             fParent.MaximumSize = new Size(0, 0);
                         }
-                        fParent = null;
                     }
         }
 
@@ -508,15 +501,15 @@ namespace Brarevia.NetResize
             {
                 members = Strings.Split(memberName, (StringTable.Get(1300)), -1, Microsoft.VisualBasic.CompareMethod.Binary);
                 upperBound = members.GetUpperBound(0);
-                currentTarget = RuntimeHelpers.GetObjectValue(target);
+                currentTarget = target;
                 if (upperBound > -1)
                 {
                     int loopTo = upperBound - 1;
                     for (i = 0; i <= loopTo; i++)
-                        currentTarget = RuntimeHelpers.GetObjectValue(GetPropertyValue(RuntimeHelpers.GetObjectValue(currentTarget), members[i]));
+                        currentTarget = GetPropertyValue(currentTarget, members[i]);
                 }
 
-                object obj = Versioned.CallByName(RuntimeHelpers.GetObjectValue(currentTarget), members[upperBound], CallType.Let, new object[] { RuntimeHelpers.GetObjectValue(value) });
+                Versioned.CallByName(currentTarget, members[upperBound], CallType.Let, value);
             }
             finally
             {
@@ -540,15 +533,15 @@ namespace Brarevia.NetResize
             {
                 members = Strings.Split(memberName, (StringTable.Get(1300)), -1, Microsoft.VisualBasic.CompareMethod.Binary);
                 upperBound = members.GetUpperBound(0);
-                currentTarget = RuntimeHelpers.GetObjectValue(target);
+                currentTarget = target;
                 if (upperBound > -1)
                 {
                     int loopTo = upperBound - 1;
                     for (i = 0; i <= loopTo; i++)
-                        currentTarget = RuntimeHelpers.GetObjectValue(GetPropertyValue(RuntimeHelpers.GetObjectValue(currentTarget), members[i]));
+                        currentTarget = GetPropertyValue(currentTarget, members[i]);
                 }
 
-                object @object = Versioned.CallByName(RuntimeHelpers.GetObjectValue(currentTarget), members[upperBound], CallType.Set, new object[] { RuntimeHelpers.GetObjectValue(value) });
+                Versioned.CallByName(currentTarget, members[upperBound], CallType.Set, value);
             }
             finally
             {
@@ -619,11 +612,11 @@ namespace Brarevia.NetResize
                 MdiClient mdiClient = NativeMethods.GetMdiClient(oForm);
                 if (mdiClient != null && mdiClient.IsHandleCreated)
                 {
-                    IntPtr argptr = mdiClient.Handle;
-                    IntPtr result = NativeMethods.SendMessage(argptr, 11, IntPtr.Zero, IntPtr.Zero);
+                    IntPtr hWnd = mdiClient.Handle;
+                    NativeMethods.SendMessage(hWnd, 11, IntPtr.Zero, IntPtr.Zero);
                     oForm.Show();
-                    result = NativeMethods.SendMessage(argptr, 11, new IntPtr(1), IntPtr.Zero);
-                    NativeMethods.RefreshWindow(argptr);
+                    NativeMethods.SendMessage(hWnd, 11, new IntPtr(1), IntPtr.Zero);
+                    NativeMethods.RefreshWindow(hWnd);
                 }
                 else
                 {
@@ -651,11 +644,11 @@ namespace Brarevia.NetResize
                 MdiClient mdiClient = NativeMethods.GetMdiClient(oForm);
                 if (mdiClient != null && mdiClient.IsHandleCreated)
                 {
-                    IntPtr argptr = mdiClient.Handle;
-                    IntPtr result = NativeMethods.SendMessage(argptr, 11, IntPtr.Zero, IntPtr.Zero);
+                    IntPtr hWnd = mdiClient.Handle;
+                    NativeMethods.SendMessage(hWnd, 11, IntPtr.Zero, IntPtr.Zero);
                     oForm.Select();
-                    result = NativeMethods.SendMessage(argptr, 11, new IntPtr(1), IntPtr.Zero);
-                    NativeMethods.RefreshWindow(argptr);
+                    NativeMethods.SendMessage(hWnd, 11, new IntPtr(1), IntPtr.Zero);
+                    NativeMethods.RefreshWindow(hWnd);
                 }
                 else
                 {
