@@ -292,7 +292,7 @@ namespace Brarevia.NetResize
                 // Fonts follow the smaller of the two ratios so text still fits when the form is
                 // stretched in one direction only. Example: 1.5 high and 1.2 wide gives a font
                 // ratio of 1.2.
-                m_AspectRatioFont = (float)System.Math.Min(m_AspectRatioHeight, m_AspectRatioWidth);
+                m_AspectRatioFont = Math.Min(m_AspectRatioHeight, m_AspectRatioWidth);
                 m_FormReallyChanged = false;
                 if (!bForced && m_AspectRatioHeight == m_AspectRatioHeightOld && m_AspectRatioWidth == m_AspectRatioWidthOld && m_AspectRatioFont == m_AspectRatioFontOld)
                 {
@@ -462,7 +462,7 @@ namespace Brarevia.NetResize
                         if (!tsItem.Font.Equals(currentParentFont))
                         {
                             // The size is rounded to 2 decimals. Example: 8.25 × 1.2 = 9.9.
-                            float newSize = (float)System.Math.Round((double)(tsItem.Font.Size * fParentFormAspectRatio), 2);
+                            float newSize = (float)Math.Round(tsItem.Font.Size * fParentFormAspectRatio, 2);
                             Font newFont = GetFontNet(tsItem.Font, newSize);
                             if (newFont != null)
                                 tsItem.Font = newFont;
